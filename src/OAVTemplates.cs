@@ -5,6 +5,7 @@ namespace Artech.TemplateEngine
 	using System;
 	using System.IO;
 	using System.Xml;
+	using System.Security;
 	using System.ComponentModel;
 
 	using Artech.Helper;
@@ -201,14 +202,14 @@ namespace Artech.TemplateEngine
 			if (Domain == null)
 				throw new ApplicationException("Attribute \"" + oAttributeElement.NameName + "\" must be defined Based on a Domain.");
 
-			// Name, Title and Domain.Name are written without XML escaping, so a character such as
-			// '&' or '<' in them yields malformed output.
+			// Name, Title and Domain.Name are XML-escaped, so a character such as '&' or '<' in them
+			// keeps the output well formed.
 			base.Write(writer, "<Object Type=\"Attribute\" Id=\"");
-			base.Write(writer, Name);
+			base.Write(writer, SecurityElement.Escape(Name));
 			base.Write(writer, "\" name=\"");
-			base.Write(writer, Name);
+			base.Write(writer, SecurityElement.Escape(Name));
 			base.Write(writer, "\" >\r\n\t<Properties>\r\n\t\t<Property><Name>Name</Name><Value>");
-			base.Write(writer, Name);
+			base.Write(writer, SecurityElement.Escape(Name));
 			base.Write(writer, "</Value></Property>\r\n");
 			// Title is emitted only when an attribute is assigned; with a domain alone the
 			// generated attribute carries no title.
@@ -216,12 +217,12 @@ namespace Artech.TemplateEngine
 			{
 				base.Write(writer, "\t\t");
 				base.Write(writer, "<Property><Name>Title</Name><Value>");
-				base.Write(writer, oAttributeElement.Name.Description);
+				base.Write(writer, SecurityElement.Escape(oAttributeElement.Name.Description));
 				base.Write(writer, "</Value></Property>\r\n");
 			}
 			base.Write(writer, "\t\t");
 			base.Write(writer, "<Property><Name>idBasedOn</Name><Value>Domain:");
-			base.Write(writer, Domain.Name);
+			base.Write(writer, SecurityElement.Escape(Domain.Name));
 			base.Write(writer, "</Value></Property>\r\n\t\t<Property><Name>IsDefault</Name><Value>False</Value></Property>\r\n\t</Properties> \r\n</Object>\r\n");
 		}
 		

@@ -22,7 +22,7 @@ namespace OAVTemplates.Tests
 			Domain oText = new Domain { Name = "Text" };
 			oModel.Objects.Add(oText);
 			oModel.Objects.Add(new Domain { Name = "Number" });
-			oModel.Objects.Add(new Attribute { Name = "Color", Description = "Color of the product", DomainBasedOn = oText });
+			oModel.Objects.Add(new Attribute { Name = "Color", Description = "Color & <shade>", DomainBasedOn = oText });
 			oModel.Objects.Add(new Attribute { Name = "Loose" });
 			oModel.Objects.Add(new PXOAVSettings(Document("<Settings>" + settings + "</Settings>")));
 			PatternInstancePart oPart = new PatternInstancePart(Document("<Instance><Values AttributesPrefix=\"Prd\"><Attribute Name=\"First\"/>" + element + "</Values></Instance>"));
@@ -46,7 +46,7 @@ namespace OAVTemplates.Tests
 		{
 			Assert.Equal("<Object Type=\"Attribute\" Id=\"PrdValColor\" name=\"PrdValColor\" >\r\n\t<Properties>\r\n"
 				+ "\t\t<Property><Name>Name</Name><Value>PrdValColor</Value></Property>\r\n"
-				+ "\t\t<Property><Name>Title</Name><Value>Color of the product</Value></Property>\r\n"
+				+ "\t\t<Property><Name>Title</Name><Value>Color &amp; &lt;shade&gt;</Value></Property>\r\n"
 				+ "\t\t<Property><Name>idBasedOn</Name><Value>Domain:Text</Value></Property>\r\n"
 				+ "\t\t<Property><Name>IsDefault</Name><Value>False</Value></Property>\r\n\t</Properties> \r\n</Object>\r\n",
 				Render("<Attribute Name=\"Color\" Domain=\"Number\"/>"));
@@ -55,8 +55,9 @@ namespace OAVTemplates.Tests
 		[Fact]
 		public void DomainOnlyGivesNoTitleAndThatDomain()
 		{
-			string sCode = Render("<Attribute Name=\"Size\" Domain=\"Number\"/>");
-			Assert.Contains("<Value>PrdValSize</Value>", sCode);
+			string sCode = Render("<Attribute Name=\"S&amp;M\" Domain=\"Number\"/>");
+			Assert.Contains("Id=\"PrdValS&amp;M\" name=\"PrdValS&amp;M\"", sCode);
+			Assert.Contains("<Value>PrdValS&amp;M</Value>", sCode);
 			Assert.DoesNotContain("Title", sCode);
 			Assert.Contains("Domain:Number", sCode);
 		}
