@@ -103,12 +103,7 @@ namespace PuntoExe.Patterns.PXOAV
 	{
 		public DktOAVParameters(PXOAVInstance instance, XmlNode node)
 		{
-			Instance = instance;
-			Node = node;
 		}
-
-		public PXOAVInstance Instance { get; }
-		public XmlNode Node { get; }
 	}
 }
 

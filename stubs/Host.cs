@@ -146,11 +146,8 @@ namespace PuntoExe.Patterns.PXTools.Helper
 
 	public class GlobalConfigGeneral
 	{
-		public static XmlDocument Config { get; private set; }
-
 		public static void FromXml(XmlDocument document)
 		{
-			Config = document;
 		}
 	}
 }
