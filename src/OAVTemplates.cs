@@ -184,7 +184,7 @@ namespace Artech.TemplateEngine
 			// internal path; it is null if the path matches nothing.
 			XmlNode node = doc.SelectSingleNode(Element.InternalPath);		
 
-			// This repeats the configuration load from line 175 with the same settings document.
+			// This repeats the configuration load above with the same settings document.
 			GlobalConfigGeneral.FromXml(settings.ToXmlDocument());
 			DktOAVParameters parameters = new DktOAVParameters(oPXOAVInstance, node);
 
